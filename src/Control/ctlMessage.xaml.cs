@@ -1,10 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using SelroRex.Opertion.Poetry;
 using SelroRex.Tool;
 using SelroRex.Entity;
 using System.Windows.Threading;
-using SelroRex.Entity.Upload;
 using SelroRex.ViewModel;
 using System.Runtime.Serialization.Json;
 

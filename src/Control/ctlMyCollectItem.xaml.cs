@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using SelroRex.Opertion.Poetry;
 using SelroRex.Tool;
 using SelroRex.Entity;
 using System.Windows.Threading;

@@ -1,5 +1,3 @@
-using SelroRex.fmd;
-using SelroRex.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;

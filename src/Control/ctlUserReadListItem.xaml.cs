@@ -1,6 +1,4 @@
 using SelroRex.Entity;
-using SelroRex.fmd;
-using SelroRex.Util;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

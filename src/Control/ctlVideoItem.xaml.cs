@@ -1,5 +1,4 @@
 using SelroRex.Entity;
-using SelroRex.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;

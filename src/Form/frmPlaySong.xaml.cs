@@ -115,7 +115,7 @@ namespace SelroRex.Form
             {
                 // The player is given the image, timer and slider controls, so it updates them
                 // itself.
-                this.oPlay = new vlcPlayer("E:\\忍者神龟.avi", true, this.imgVideo, this.txtTimer, this.sProgress);
+                this.oPlay = new vlcPlayer(this.PlayPath, false, this.imgVideo, this.txtTimer, this.sProgress);
             }
             catch (Exception ex)
             {

@@ -1,4 +1,3 @@
-using SelroRex.DB;
 using SelroRex.Entity;
 using SelroRex.ViewModel;
 using System;

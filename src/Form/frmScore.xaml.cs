@@ -5,11 +5,8 @@ using System.Windows.Media.Animation;
 using System.Windows.Navigation;
 using SelroRex.ViewModel;
 using System.Windows.Threading;
-using SelroRex.Bll;
 using SelroRex;
-using SelroRex.Model;
 using SelroRex.Entity;
-using SelroRex.DB;
 using SelroRex.Tool;
 using mshtml;
 
@@ -29,7 +26,7 @@ namespace SelroRex.Form
             WebBrowserOverlay box = new WebBrowserOverlay(this._webBrowserPlacementTarget);
             WebComment = box.WebBrowser;
             // The score page is chosen by the current user's id from csStaticObject.
-            WebComment.Source = new Uri("http://web.sr.example/score/index.html?userId=" + csStaticObject.strUserID);
+            WebComment.Source = new Uri(csStaticObject.strAttestationHead + "score/index.html?userId=" + csStaticObject.strUserID);
             WebComment.Navigated += webPlayer_Navigated;
         }
         

@@ -1,5 +1,4 @@
 using SelroRex.Entity;
-using SelroRex.EntityAttr;
 using SelroRex.Tool;
 using System;
 using System.Windows;

@@ -1,4 +1,3 @@
-using SelroRex.Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

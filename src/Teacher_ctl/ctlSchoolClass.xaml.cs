@@ -7,10 +7,8 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using SelroRex.BLL.BasicRead;
 using SelroRex.Control;
 using SelroRex.Teacher_vm;
-using SelroRex.Entity.ViewModes;
 
 namespace SelroRex.Teacher_ctl
 {

@@ -1,5 +1,4 @@
 using SelroRex.Entity;
-using SelroRex.EntityAttr;
 using SelroRex.Tool;
 using System;
 using System.Windows;
@@ -10,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using SelroRex.Control;
-using SelroRex.Parameter;
 using SelroRex.Teacher_vm;
 
 namespace SelroRex.Teacher_ctl

@@ -62,7 +62,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -157,7 +157,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -293,7 +293,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -373,7 +373,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -451,7 +451,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -530,7 +530,7 @@ namespace SelroRex.ViewModel
 
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -638,7 +638,7 @@ namespace SelroRex.ViewModel
                     strKeyWord = "";
                     entResponse oentattRes = new entResponse();
                     entAttestationResponse outErrRes = null;
-                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, out outErrRes);
+                    oentattRes = csHttpHelper.GetEntityObject<entResponse>(strser, oentattRes, ref outErrRes);
                     #region http错误处理
                     if (outErrRes != null)
                     {
@@ -715,6 +715,18 @@ namespace SelroRex.ViewModel
             {
 
             }
+        }
+
+        /// <summary>
+        /// 获取某个用户的作品列表，翻页和搜索都在这个用户的作品中进行
+        /// </summary>
+        /// <param name="strID">用户id</param>
+        protected void InitUserPoetry(string strID)
+        {
+            nOperatortype = 3;
+            npage = 1;
+            strPoetryID = strID;
+            GetScoreItemInfo(true, strPoetryID);
         }
 
         public void ScoreTopList()
