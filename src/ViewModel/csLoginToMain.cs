@@ -140,7 +140,12 @@ namespace SelroRex.ViewModel
             csStaticObject.strUserName = oUser.name;
             csStaticObject.nGrade = oUser.gradeNo > 0 ? oUser.gradeNo - 1 : 0;
             csStaticObject.bIsStudents = oUser.userType != "teacher";
+            // 只记录最后登录的用户，退出登录删掉它后下次启动就不再自动登录
             XMLOperator oXml = new XMLOperator();
+            while (oXml.GetLastElement("users") != null)
+            {
+                oXml.DeleteLastElement("users");
+            }
             oXml.AddElement("users", "user", "name", strUser, "pwd", strPWD);
             oXml.Save();
             return oRes;
