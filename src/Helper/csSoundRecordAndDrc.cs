@@ -212,18 +212,8 @@ namespace SelroRex.Helper
             oClient.UploadProgressChanged += (s, e) => { pbProgress.Value = e.ProgressPercentage; };
             oClient.UploadFileCompleted += (s, e) =>
             {
-                entResponse oRes = null;
-                try
-                {
-                    if (e.Error == null && !e.Cancelled)
-                    {
-                        oRes = Newtonsoft.Json.JsonConvert.DeserializeObject<entResponse>(Encoding.UTF8.GetString(e.Result));
-                    }
-                }
-                catch (Exception)
-                {
-                }
-                bool bIsSuccess = oRes != null && oRes.success && oRes.result != null;
+                entResponse oRes = csHttpHelper.GetUploadReply(e);
+                bool bIsSuccess = oRes != null;
                 lShow.Content = bIsSuccess ? "上传完成" : "上传失败";
                 if (EvtUploadAndBingComplete != null)
                 {

@@ -65,6 +65,26 @@ namespace SelroRex.Tool
         }
 
         /// <summary>
+        /// 上传结束时服务的回复，失败（出错、取消、success 为 false 或没有 result）时返回 null
+        /// </summary>
+        public static entResponse GetUploadReply(UploadFileCompletedEventArgs e)
+        {
+            try
+            {
+                if (e.Error != null || e.Cancelled)
+                {
+                    return null;
+                }
+                entResponse oRes = JsonConvert.DeserializeObject<entResponse>(Encoding.UTF8.GetString(e.Result));
+                return oRes != null && oRes.success && oRes.result != null ? oRes : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// 下载图片到内存，失败返回 null
         /// </summary>
         public static MemoryStream PicIsOk(string strUrl)

@@ -256,23 +256,10 @@ namespace SelroRex.ViewModel
             oClient.UploadProgressChanged += (s, e) => { pbProgress.Value = e.ProgressPercentage; };
             oClient.UploadFileCompleted += (s, e) =>
             {
-                string strImage = "";
-                bool bIsSuccess = false;
-                try
-                {
-                    if (e.Error == null && !e.Cancelled)
-                    {
-                        entResponse oRes = Newtonsoft.Json.JsonConvert.DeserializeObject<entResponse>(Encoding.UTF8.GetString(e.Result));
-                        bIsSuccess = oRes.success && oRes.result != null;
-                        strImage = bIsSuccess ? oRes.result.avatar : "";
-                    }
-                }
-                catch (Exception)
-                {
-                }
+                entResponse oRes = csHttpHelper.GetUploadReply(e);
                 if (EvtUploadComplete != null)
                 {
-                    EvtUploadComplete(bIsSuccess, strImage);
+                    EvtUploadComplete(oRes != null, oRes != null ? oRes.result.avatar : "");
                 }
                 oClient.Dispose();
             };

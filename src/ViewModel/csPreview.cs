@@ -100,19 +100,9 @@ namespace SelroRex.ViewModel
             oClient.UploadProgressChanged += (s, e) => { pbProgress.Value = e.ProgressPercentage; };
             oClient.UploadFileCompleted += (s, e) =>
             {
-                entResponse oRes = null;
-                try
-                {
-                    if (e.Error == null && !e.Cancelled)
-                    {
-                        oRes = Newtonsoft.Json.JsonConvert.DeserializeObject<entResponse>(Encoding.UTF8.GetString(e.Result));
-                    }
-                }
-                catch (Exception)
-                {
-                }
+                entResponse oRes = csHttpHelper.GetUploadReply(e);
                 oClient.Dispose();
-                bool bIsSuccess = oRes != null && oRes.success && oRes.result != null;
+                bool bIsSuccess = oRes != null;
                 if (bIsSuccess && ToSave)
                 {
                     Save(strRecordID, strPoetryID, bIsSelf, strRelation);
