@@ -32,8 +32,8 @@ namespace SelroRex.Tool
         #endregion
 
         #region 版本
-        public static string strVersion = "1.0.1";
-        public static string strNewestVersion = "1.0.1";
+        public static string strVersion = "";
+        public static string strNewestVersion = "";
         public static string strNewestVersionUrl = "";
         /// <summary>
         /// true 使用主媒体地址，false 换成镜像地址（见 entPoetry）

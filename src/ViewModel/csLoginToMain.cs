@@ -53,9 +53,10 @@ namespace SelroRex.ViewModel
         {
             try
             {
-                Directory.CreateDirectory(Path.Combine(csStaticObject.strBufferPath, "国学诵读", "pic"));
+                // 当前客户端版本
                 csStaticObject.strVersion = "1.0.1";
                 csStaticObject.strNewestVersion = csStaticObject.strVersion;
+                Directory.CreateDirectory(Path.Combine(csStaticObject.strBufferPath, "国学诵读", "pic"));
                 string strUrl = csStaticObject.strAttestationHead + "app/update.do?deviceType=windows&versionName=" + csStaticObject.strVersion;
                 entVersionResponse oVersion = new entVersionResponse();
                 entAttestationResponse oErr = null;
