@@ -214,7 +214,7 @@ namespace SelroRex.ViewModel
                     oClient.Encoding = Encoding.UTF8;
                     oClient.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
                     string strReply = oClient.UploadString(csStaticObject.strAttestationHead + "user/" + csStaticObject.strUserID + "/feedback.do", "content=" + Uri.EscapeDataString(strContent));
-                    MessageBox.Show(strReply.Contains("\"success\":true") ? "感谢您的反馈！" : "反馈提交失败");
+                    MessageBox.Show(Newtonsoft.Json.JsonConvert.DeserializeObject<entAttestationResponse>(strReply).success ? "感谢您的反馈！" : "反馈提交失败");
                 }
             }
             catch (Exception)
@@ -270,12 +270,9 @@ namespace SelroRex.ViewModel
         #endregion
 
         #region 推荐篇目
-        private WrapPanel wpList;
-        private Label PageShow;
+        private csPageList oReadList;
         private int nType = 3;
         private int nGradeIndex = 0;
-        private int npage = 1;
-        private int nTotalPage = 1;
         private string strKeyWord = "";
 
         /// <summary>
@@ -285,58 +282,19 @@ namespace SelroRex.ViewModel
         {
             nType = nReadType;
             nGradeIndex = nGrade < 0 ? 0 : nGrade;
-            wpList = wpShow;
-            PageShow = lPage;
-            npage = 1;
-            GetReadList(true);
+            oReadList = new csPageList(wpShow, lPage, () => new ctlItemToRead(), ReadItemClick);
+            oReadList.Show(GetReadUrl);
         }
 
-        private void GetReadList(bool bIsFrst)
+        /// <summary>
+        /// 推荐篇目某一页的地址；关键字只用一次
+        /// </summary>
+        private string GetReadUrl(int nPage)
         {
             string strUrl = csStaticObject.strTopListHead + csStaticObject.strUserID + "/type/poetry.do?typeId=" + nType + "&grade=" + (nGradeIndex + 1)
-                + "&search=" + Uri.EscapeDataString(strKeyWord) + "&page=" + npage + "&size=10";
+                + "&search=" + Uri.EscapeDataString(strKeyWord) + "&page=" + nPage + "&size=10";
             strKeyWord = "";
-            System.Threading.Thread thTemp = new System.Threading.Thread(() =>
-            {
-                try
-                {
-                    entResponse oRes = new entResponse();
-                    entAttestationResponse oErr = null;
-                    oRes = csHttpHelper.GetEntityObject<entResponse>(strUrl, oRes, ref oErr);
-                    if (oErr != null)
-                    {
-                        MessageBox.Show(oErr.result);
-                        return;
-                    }
-                    if (bIsFrst)
-                    {
-                        nTotalPage = (oRes.result.totalPage == 0) ? 1 : (oRes.result.totalPage > 10 ? 10 : oRes.result.totalPage);
-                        PageShow.Dispatcher.BeginInvoke((Action)(() => { PageShow.Content = npage + "/" + nTotalPage; }));
-                    }
-                    wpList.Dispatcher.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            wpList.Children.Clear();
-                            for (int i = 0; i < oRes.result.list.Count; i++)
-                            {
-                                ctlItemToRead oItem = new ctlItemToRead();
-                                oItem.DataContext = oRes.result.list[i];
-                                oItem.Cursor = Cursors.Hand;
-                                oItem.MouseLeftButtonUp += ReadItemClick;
-                                wpList.Children.Add(oItem);
-                            }
-                        }
-                        catch (Exception)
-                        {
-                        }
-                    }));
-                }
-                catch (Exception)
-                {
-                }
-            });
-            thTemp.Start();
+            return strUrl;
         }
 
         private void ReadItemClick(object sender, MouseButtonEventArgs e)
@@ -348,33 +306,18 @@ namespace SelroRex.ViewModel
 
         public void GoNext()
         {
-            npage++;
-            if (nTotalPage < npage)
-            {
-                npage = nTotalPage;
-                return;
-            }
-            PageShow.Content = npage + "/" + nTotalPage;
-            GetReadList(false);
+            oReadList.GoNext();
         }
 
         public void GoBack()
         {
-            npage--;
-            if (npage < 1)
-            {
-                npage = 1;
-                return;
-            }
-            PageShow.Content = npage + "/" + nTotalPage;
-            GetReadList(false);
+            oReadList.GoBack();
         }
 
         public void DoSearch(string strKey)
         {
-            npage = 1;
             strKeyWord = strKey;
-            GetReadList(true);
+            oReadList.Show(GetReadUrl);
         }
         #endregion
     }

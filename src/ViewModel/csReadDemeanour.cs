@@ -10,23 +10,19 @@ using System.Windows.Input;
 namespace SelroRex.ViewModel
 {
     /// <summary>
-    /// 诵读风采：区县风采、学校特色和名家诵读的视频列表，每页 10 个，总页数限制在 1..10
+    /// 诵读风采：区县风采、学校特色和名家诵读的视频列表
     /// </summary>
     public class csReadDemeanour
     {
         private WrapPanel wpList;
         private Label PageShow;
-        private int npage = 1;
-        private int nTotalPage = 1;
-        /// <summary>
-        /// 当前列表地址（不含分页参数），翻页时沿用
-        /// </summary>
-        private string strListUrl = "";
+        private csPageList oVideoList;
 
         public csReadDemeanour(WrapPanel oPanel, Label lPage)
         {
             wpList = oPanel;
             PageShow = lPage;
+            oVideoList = new csPageList(oPanel, lPage, () => new ctlVideoItem(), VideoItemClick);
         }
 
         /// <summary>
@@ -34,9 +30,7 @@ namespace SelroRex.ViewModel
         /// </summary>
         public void InitSchoolTop(int nID)
         {
-            strListUrl = csStaticObject.strTopListHead + csStaticObject.strUserID + "/demeanour/video.do?id=" + nID;
-            npage = 1;
-            GetVideoList(true);
+            oVideoList.Show(nPage => csStaticObject.strTopListHead + csStaticObject.strUserID + "/demeanour/video.do?id=" + nID + "&page=" + nPage + "&size=10");
         }
 
         /// <summary>
@@ -52,9 +46,7 @@ namespace SelroRex.ViewModel
         /// </summary>
         public void ShowAppreciation(bool bIsFrst)
         {
-            strListUrl = csStaticObject.strTopListHead + csStaticObject.strUserID + "/demeanour/famous.do?id=0";
-            npage = 1;
-            GetVideoList(bIsFrst);
+            oVideoList.Show(nPage => csStaticObject.strTopListHead + csStaticObject.strUserID + "/demeanour/famous.do?id=0&page=" + nPage + "&size=10", bIsFrst);
         }
 
         /// <summary>
@@ -67,52 +59,6 @@ namespace SelroRex.ViewModel
             PageShow.Content = "";
         }
 
-        private void GetVideoList(bool bIsFrst)
-        {
-            string strUrl = strListUrl + "&page=" + npage + "&size=10";
-            System.Threading.Thread thTemp = new System.Threading.Thread(() =>
-            {
-                try
-                {
-                    entResponse oRes = new entResponse();
-                    entAttestationResponse oErr = null;
-                    oRes = csHttpHelper.GetEntityObject<entResponse>(strUrl, oRes, ref oErr);
-                    if (oErr != null)
-                    {
-                        MessageBox.Show(oErr.result);
-                        return;
-                    }
-                    if (bIsFrst)
-                    {
-                        nTotalPage = (oRes.result.totalPage == 0) ? 1 : (oRes.result.totalPage > 10 ? 10 : oRes.result.totalPage);
-                        PageShow.Dispatcher.BeginInvoke((Action)(() => { PageShow.Content = npage + "/" + nTotalPage; }));
-                    }
-                    wpList.Dispatcher.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            wpList.Children.Clear();
-                            for (int i = 0; i < oRes.result.list.Count; i++)
-                            {
-                                ctlVideoItem oItem = new ctlVideoItem();
-                                oItem.DataContext = oRes.result.list[i];
-                                oItem.Cursor = Cursors.Hand;
-                                oItem.MouseLeftButtonUp += VideoItemClick;
-                                wpList.Children.Add(oItem);
-                            }
-                        }
-                        catch (Exception)
-                        {
-                        }
-                    }));
-                }
-                catch (Exception)
-                {
-                }
-            });
-            thTemp.Start();
-        }
-
         private void VideoItemClick(object sender, MouseButtonEventArgs e)
         {
             frmPlaySong frmPlay = new frmPlaySong();
@@ -122,26 +68,12 @@ namespace SelroRex.ViewModel
 
         public void GoNext()
         {
-            npage++;
-            if (nTotalPage < npage)
-            {
-                npage = nTotalPage;
-                return;
-            }
-            PageShow.Content = npage + "/" + nTotalPage;
-            GetVideoList(false);
+            oVideoList.GoNext();
         }
 
         public void GoBack()
         {
-            npage--;
-            if (npage < 1)
-            {
-                npage = 1;
-                return;
-            }
-            PageShow.Content = npage + "/" + nTotalPage;
-            GetVideoList(false);
+            oVideoList.GoBack();
         }
     }
 }
