@@ -21,7 +21,27 @@ namespace SelroRex.Helper
     public class csSoundRecordAndDrc
     {
         [DllImport("winmm.dll", CharSet = CharSet.Unicode)]
-        internal static extern int mciSendString(string strCommand, StringBuilder sbReturn, int nReturnLength, IntPtr hwndCallback);
+        private static extern int mciSendString(string strCommand, StringBuilder sbReturn, int nReturnLength, IntPtr hwndCallback);
+
+        /// <summary>
+        /// 用别名 strAlias 打开一个新的 MCI 录音设备并开始录音（先关掉同名的旧设备）
+        /// </summary>
+        internal static void OpenAndRecord(string strAlias, IntPtr hwnd)
+        {
+            mciSendString("close " + strAlias, null, 0, IntPtr.Zero);
+            mciSendString("open new type waveaudio alias " + strAlias, null, 0, hwnd);
+            mciSendString("record " + strAlias, null, 0, hwnd);
+        }
+
+        /// <summary>
+        /// 停止 MCI 录音设备 strAlias，把录音存成 WAV 文件 strFile 并关闭设备
+        /// </summary>
+        internal static void StopAndSave(string strAlias, string strFile)
+        {
+            mciSendString("stop " + strAlias, null, 0, IntPtr.Zero);
+            mciSendString("save " + strAlias + " \"" + strFile + "\"", null, 0, IntPtr.Zero);
+            mciSendString("close " + strAlias, null, 0, IntPtr.Zero);
+        }
 
         /// <summary>
         /// 倒计时 3、2、1 的总时长（frmReadAndRecord 每 800 毫秒走一步，共三步）
@@ -125,9 +145,7 @@ namespace SelroRex.Helper
 
         public void Start(IntPtr hwnd)
         {
-            mciSendString("close srRecord", null, 0, IntPtr.Zero);
-            mciSendString("open new type waveaudio alias srRecord", null, 0, hwnd);
-            mciSendString("record srRecord", null, 0, hwnd);
+            OpenAndRecord("srRecord", hwnd);
             bIsRecording = true;
             oAccompany.Play();
             oWatch.Restart();
@@ -174,9 +192,7 @@ namespace SelroRex.Helper
             if (bIsRecording)
             {
                 bIsRecording = false;
-                mciSendString("stop srRecord", null, 0, IntPtr.Zero);
-                mciSendString("save srRecord \"" + strRecordFile + "\"", null, 0, IntPtr.Zero);
-                mciSendString("close srRecord", null, 0, IntPtr.Zero);
+                StopAndSave("srRecord", strRecordFile);
             }
         }
 

@@ -57,9 +57,7 @@ namespace SelroRex.ViewModel
 
         public void DoRecord(IntPtr hwnd)
         {
-            csSoundRecordAndDrc.mciSendString("close srIdea", null, 0, IntPtr.Zero);
-            csSoundRecordAndDrc.mciSendString("open new type waveaudio alias srIdea", null, 0, hwnd);
-            csSoundRecordAndDrc.mciSendString("record srIdea", null, 0, hwnd);
+            csSoundRecordAndDrc.OpenAndRecord("srIdea", hwnd);
             bIsRecording = true;
             oWatch.Restart();
             oTimer.Start();
@@ -75,9 +73,7 @@ namespace SelroRex.ViewModel
             if (bIsRecording)
             {
                 bIsRecording = false;
-                csSoundRecordAndDrc.mciSendString("stop srIdea", null, 0, IntPtr.Zero);
-                csSoundRecordAndDrc.mciSendString("save srIdea \"" + strIdeaFile + "\"", null, 0, IntPtr.Zero);
-                csSoundRecordAndDrc.mciSendString("close srIdea", null, 0, IntPtr.Zero);
+                csSoundRecordAndDrc.StopAndSave("srIdea", strIdeaFile);
             }
         }
 
