@@ -282,18 +282,18 @@ namespace SelroRex.ViewModel
         {
             nType = nReadType;
             nGradeIndex = nGrade < 0 ? 0 : nGrade;
+            strKeyWord = "";
             oReadList = new csPageList(wpShow, lPage, () => new ctlItemToRead(), ReadItemClick);
             oReadList.Show(GetReadUrl);
         }
 
         /// <summary>
-        /// 推荐篇目某一页的地址；关键字只用一次
+        /// 推荐篇目某一页的地址；关键字保留到换类型、年级或重新搜索
         /// </summary>
         private string GetReadUrl(int nPage)
         {
             string strUrl = csStaticObject.strTopListHead + csStaticObject.strUserID + "/type/poetry.do?typeId=" + nType + "&grade=" + (nGradeIndex + 1)
                 + "&search=" + Uri.EscapeDataString(strKeyWord) + "&page=" + nPage + "&size=10";
-            strKeyWord = "";
             return strUrl;
         }
 

@@ -212,14 +212,14 @@ namespace StandInServer
                     if (strTail == "delete.do")
                     {
                         int nRemoved = Data.Recitations.RemoveAll(r => r.id == q["chantId"] && r.userId == sa[1] && r.saved == "family");
-                        return nRemoved > 0 ? Ok("true") : Fail("没有这条亲子诵读");
+                        return nRemoved > 0 ? Ok(null) : Fail("没有这条亲子诵读");
                     }
                     return null;
                 case "personal":
                     if (strTail == "favorite/delete.do")
                     {
                         int nRemoved = Data.Favorites.RemoveAll(f => f.userId == sa[1] && f.recitationId == q["chantId"]);
-                        return nRemoved > 0 ? Ok("true") : Fail("没有这条收藏");
+                        return nRemoved > 0 ? Ok(null) : Fail("没有这条收藏");
                     }
                     return null;
             }
