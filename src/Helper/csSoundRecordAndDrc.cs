@@ -219,10 +219,11 @@ namespace SelroRex.Helper
         }
 
         /// <summary>
-        /// 上传录音，服务返回诵读地址和诵读 id
+        /// 先保存本次录音（暂停中的也保存），再上传，服务返回诵读地址和诵读 id
         /// </summary>
         public void UploadAndBing(ProgressBar pbProgress, Label lShow, string strPoetryID)
         {
+            Stop();
             WebClient oClient = new WebClient();
             pbProgress.Maximum = 100;
             oClient.UploadProgressChanged += (s, e) => { pbProgress.Value = e.ProgressPercentage; };
