@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Documents;
 
 namespace SelroRex.Teacher_frm
 {
@@ -10,6 +11,17 @@ namespace SelroRex.Teacher_frm
         public frmAddClassNotice()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 编辑框得到焦点时去掉提示文字“请输入班级公告内容...”
+        /// </summary>
+        private void rtbNotice_GotFocus(object sender, RoutedEventArgs e)
+        {
+            if (new TextRange(rtbNotice.Document.ContentStart, rtbNotice.Document.ContentEnd).Text.Trim() == "请输入班级公告内容...")
+            {
+                rtbNotice.Document = new FlowDocument();
+            }
         }
     }
 }

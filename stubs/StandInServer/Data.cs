@@ -84,6 +84,8 @@ namespace StandInServer
         public List<(string userId, string recitationId)> Thumbs = new List<(string, string)> { ("t1", "r1"), ("t1", "r2") };
         public List<SchoolClass> Classes = new List<SchoolClass>
         {
+            new SchoolClass { schoolId = "601", gradeNo = 1, classNo = 1 },
+            new SchoolClass { schoolId = "601", gradeNo = 1, classNo = 2 },
             new SchoolClass { schoolId = "601", gradeNo = 3, classNo = 1, notice = "本周诵读《静夜思》。" },
             new SchoolClass { schoolId = "601", gradeNo = 3, classNo = 2 },
             new SchoolClass { schoolId = "601", gradeNo = 4, classNo = 2 },
