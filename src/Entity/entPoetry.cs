@@ -63,8 +63,8 @@ namespace SelroRex.Entity
             get { return strmrUrl; }
             // When VersionInfo is false, the primary media host is swapped for the mirror host at
             // assignment time. Changing VersionInfo later doesn't alter values already stored. A
-            // null value with VersionInfo false throws from Replace.
-            set { strmrUrl = Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example"); }
+            // null value stays null.
+            set { strmrUrl = Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example"); }
         }
         private string strmrUrl = "";
         /// <summary>
@@ -121,7 +121,7 @@ namespace SelroRex.Entity
          {
              get { return strIdeaurl; }
              // Same host rewrite as mrUrl, with the same null behaviour.
-             set { strIdeaurl= Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example"); }
+             set { strIdeaurl= Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example"); }
          }
          private string strIdeaurl = "";
         /// <summary>
@@ -132,7 +132,7 @@ namespace SelroRex.Entity
          {
              get { return strpoetryUrl; }
              // Same host rewrite as mrUrl.
-             set { strpoetryUrl = Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example"); }
+             set { strpoetryUrl = Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example"); }
          }
          private string strpoetryUrl = "";
         /// <summary>
@@ -259,9 +259,9 @@ namespace SelroRex.Entity
          {
              get
              {
-                 // Returns empty text only when both parts are exactly "". Two nulls fail that
-                 // test and give " ● ", and one empty part gives e.g. " ● 李白".
-                 if (dynasty == "" && author == "")
+                 // Returns empty text only when both parts are null or "". One empty part gives
+                 // e.g. " ● 李白".
+                 if (string.IsNullOrEmpty(dynasty) && string.IsNullOrEmpty(author))
                  {
                      return "";
                  }
@@ -297,7 +297,7 @@ namespace SelroRex.Entity
             set
             {
                 // Same host rewrite as mrUrl, with the same null behaviour.
-                stryyURL = Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example");
+                stryyURL = Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example");
             }
         }
         private string stryyURL = "";
@@ -311,7 +311,7 @@ namespace SelroRex.Entity
             set
             {
                 // Same host rewrite as mrUrl, with the same null behaviour.
-                stryyVideoURL = Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example");
+                stryyVideoURL = Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example");
             }
         }
         private string stryyVideoURL = "";
@@ -370,7 +370,7 @@ namespace SelroRex.Entity
              set
              {
                  // Same host rewrite as mrUrl, with the same null behaviour.
-                 bzVideoURL = Tool.csStaticObject.VersionInfo ? value : value.Replace("media-primary.example", "media-mirror.example");
+                 bzVideoURL = Tool.csStaticObject.VersionInfo ? value : value?.Replace("media-primary.example", "media-mirror.example");
              }
          }
          private string bzVideoURL = "";

@@ -24,8 +24,13 @@ namespace SelroRex.Tool
             {
                 return;
             }
-            // Each Play opens a new MediaPlayer on the current path and replaces the reference to
-            // the previous one.
+            // Each Play closes the previous MediaPlayer and opens a new one on the current path,
+            // not paused.
+            if (oPlayer != null)
+            {
+                oPlayer.Close();
+            }
+            bIsPause = false;
             oPlayer = new MediaPlayer();
             oPlayer.Open(new Uri(strPath));
             oPlayer.Play();
@@ -58,6 +63,7 @@ namespace SelroRex.Tool
                 return;
             }
             oPlayer.Stop();
+            bIsPause = false;
         }
     }
 }

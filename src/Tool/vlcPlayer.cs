@@ -60,23 +60,17 @@ namespace SelroRex.Tool
                 {
                     return;
                 }
-                // Completion is reported when hours and minutes match the duration and seconds are
-                // within one either way, e.g. 00:03:19, 00:03:20 or 00:03:21 against 00:03:20.
+                // Completion is reported when the whole seconds are within one of a known, non-zero
+                // duration either way, e.g. 00:03:59, 00:04:00 or 00:04:01 against 00:04:00.
                 // Every tick in that window raises the event again, so handlers may run more than
                 // once.
-                if (e.Data.Hours == oTotalTimeSpan.Hours)
+                if (oTotalTimeSpan > TimeSpan.Zero)
                 {
-                    if (e.Data.Minutes == oTotalTimeSpan.Minutes)
+                    if (Math.Abs((int)e.Data.TotalSeconds - (int)oTotalTimeSpan.TotalSeconds) <= 1)
                     {
-                        if (e.Data.Seconds - oTotalTimeSpan.Seconds <= 1)
+                        if (evtPlayComplete != null)
                         {
-                            if (e.Data.Seconds - oTotalTimeSpan.Seconds >= -1)
-                            {
-                                if (evtPlayComplete != null)
-                                {
-                                    evtPlayComplete();
-                                }
-                            }
+                            evtPlayComplete();
                         }
                     }
                 }

@@ -20,6 +20,11 @@ namespace SelroRex.ViewModel
         public csMessage()
         {
         }
+        public csMessage(System.Windows.Controls.StackPanel spList, System.Windows.Controls.Label lPage)
+        {
+            spNoticeList = spList;
+            lPageShow = lPage;
+        }
         public void InitNoticeList(bool bIsFrst,int nGrade,int nClass)
         {
 
@@ -63,17 +68,12 @@ namespace SelroRex.ViewModel
                             spNoticeList.Children.Clear();
 
                             ctlMessage oItem = null;
-                            frmMessage of = new frmMessage();
-                            of.btnLeft.Visibility = System.Windows.Visibility.Visible;
-                            of.btnRight.Visibility = System.Windows.Visibility.Visible;
-                            of.lPage.Visibility = System.Windows.Visibility.Visible;
                             for (int i = 0; i < entResp.result.list.Count; i++)
                             {
                                 oItem = new ctlMessage();
                                 oItem.DataContext = entResp.result.list[i];
                                 spNoticeList.Children.Add(oItem);
                             }
-                            of.ShowDialog();
                         }
                         catch (Exception)
                         {

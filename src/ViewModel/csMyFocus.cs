@@ -472,7 +472,7 @@ namespace SelroRex.ViewModel
                 // A search goes back to page 1 and reloads with bIsFrist true, so the total page
                 // count is recalculated.
                 this.npage = 1;
-                this.strKeyWord = KeyWord;
+                this.strKeyWord = Uri.EscapeDataString(KeyWord);
                 if (nOperatortype == 0) 
                 {
                     // 班级

@@ -140,9 +140,9 @@ namespace SelroRex.ViewModel
         /// <param name="strID"></param>
         private void GetOnePoetryTop(bool bIsFrst, string strID)
         {
-            // The mode is set before the thread starts. Paging in mode 2 calls GetCityTopList, not
-            // this method, so next and back reload the all.do ranking.
-            nOperatortype = 2;
+            // The mode is set before the thread starts. Paging in mode 5 calls this method again
+            // for the same poem.
+            nOperatortype = 5;
             System.Threading.Thread thTemp = new System.Threading.Thread(() =>
             {
                 #region 获取排名
@@ -387,7 +387,7 @@ namespace SelroRex.ViewModel
                     if (bIsFrst == true)
                     {
                         // This uses the same 1..10 limit on the page count. It applies only when
-                        // bIsFrst is true, so the search in mode 2 keeps the earlier total.
+                        // bIsFrst is true.
                         nTotalPage = (oentattRes.result.totalPage == 0) ? 1 : (oentattRes.result.totalPage > 10 ? 10 : oentattRes.result.totalPage);
                         this.PageShow.Dispatcher.BeginInvoke((Action)(() =>
                         {
@@ -731,7 +731,7 @@ namespace SelroRex.ViewModel
 
         public void ScoreTopList()
         {
-            nOperatortype = 2;
+            nOperatortype = 4;
             try
             {
                 npage = 1;
@@ -778,8 +778,8 @@ namespace SelroRex.ViewModel
 
         private void OnePoetryTopListClick(object sender, MouseButtonEventArgs e)
         {
-            // Mode 2 here makes later paging load the all.do ranking, not this poem's ranking.
-            nOperatortype = 2;
+            // Mode 5 makes later paging load this poem's ranking.
+            nOperatortype = 5;
             try
             {
                 npage = 1;
@@ -822,8 +822,8 @@ namespace SelroRex.ViewModel
                 // The label changes at once on the UI thread, before the reload finishes.
                 this.PageShow.Content = npage + "/" + nTotalPage;
 
-                // 0 is the recommended list, 1 the newest list, 2 the all.do ranking, and 3 one
-                // user's entries. Any other value only updates the label.
+                // 0 is the recommended list, 1 the newest list, 2 the all.do ranking, 3 one
+                // user's entries, 4 the score ranking and 5 one poem's ranking.
                 if (nOperatortype == 0)
                 {
                     getCityTop(false);
@@ -841,6 +841,14 @@ namespace SelroRex.ViewModel
                    
                     GetScoreItemInfo(false, strPoetryID);
                 }
+                if (nOperatortype == 4)
+                {
+                    GetScoreTopList(false);
+                }
+                if (nOperatortype == 5)
+                {
+                    GetOnePoetryTop(false, strPoetryID);
+                }
 
 
             }
@@ -857,7 +865,7 @@ namespace SelroRex.ViewModel
             {
                 // A search always starts again from page 1.
                 npage = 1;
-                strKeyWord = KeyWord;
+                strKeyWord = Uri.EscapeDataString(KeyWord);
 
                 if (nOperatortype == 0)
                 {
@@ -870,14 +878,22 @@ namespace SelroRex.ViewModel
                 }
                 if (nOperatortype == 2)
                 {
-                    // Mode 2 searches with bIsFrst false, so the total page count and the label
-                    // keep their old values.
-                    GetCityTopList(false);
+                    // A search counts as a first-page load, so the total page count and the label
+                    // follow the search results.
+                    GetCityTopList(true);
                 }
                 if (nOperatortype == 3)
                 {
                     // Mode 3 searches within the last selected user's entries.
                     GetScoreItemInfo(true, strPoetryID);
+                }
+                if (nOperatortype == 4)
+                {
+                    GetScoreTopList(true);
+                }
+                if (nOperatortype == 5)
+                {
+                    GetOnePoetryTop(true, strPoetryID);
                 }
 
             }
@@ -921,6 +937,14 @@ namespace SelroRex.ViewModel
                 {
                     
                     GetScoreItemInfo(false, strPoetryID);
+                }
+                if (nOperatortype == 4)
+                {
+                    GetScoreTopList(false);
+                }
+                if (nOperatortype == 5)
+                {
+                    GetOnePoetryTop(false, strPoetryID);
                 }
 
             }

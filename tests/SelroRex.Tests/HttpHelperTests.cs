@@ -44,6 +44,8 @@ namespace SelroRex.Tests
                 var oMirror = Newtonsoft.Json.JsonConvert.DeserializeObject<entPoetry>("{\"poetryUrl\":\"http://media-primary.example/a.wav\",\"drc\":\"http://media-primary.example/a.drc\"}");
                 Assert.Equal("http://media-mirror.example/a.wav", oMirror.poetryUrl);
                 Assert.Equal("http://media-primary.example/a.drc", oMirror.drc);
+                // a reply with an explicit null media URL still reads
+                Assert.Null(Newtonsoft.Json.JsonConvert.DeserializeObject<entPoetry>("{\"poetryUrl\":null,\"mrUrl\":null}").poetryUrl);
             }
             finally { csStaticObject.VersionInfo = true; }
         }
