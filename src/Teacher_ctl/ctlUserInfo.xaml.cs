@@ -84,9 +84,16 @@ namespace SelroRex.Teacher_ctl
                 return;
 
             DirectoryInfo di = new DirectoryInfo(dirPath);
+            // A file that is open or locked is skipped and still counts in the size shown after.
             foreach (FileInfo fi in di.GetFiles())
             {
-                fi.Delete();
+                try
+                {
+                    fi.Delete();
+                }
+                catch (Exception)
+                {
+                }
             }
             DirectoryInfo[] dis = di.GetDirectories();
             if (dis.Length > 0)
@@ -124,10 +131,8 @@ namespace SelroRex.Teacher_ctl
             frmWaiting ofrmLoad = new frmWaiting();
             ofrmLoad.lShow.Content = "缓存清理完成";
             ofrmLoad.Show();
-            // Sleeping blocks the UI thread, so the notice window may not render before it closes
-            // one second later.
-            Thread.Sleep(1000);
-            ofrmLoad.Close();
+            // The notice closes one second later without blocking the UI thread.
+            System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => ofrmLoad.Close(), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         #endregion

@@ -218,11 +218,14 @@ namespace SelroRex.Teacher_frm
                 // be an entLisDistract when the page loads; otherwise the cast yields null and the
                 // catch leaves the default picture.
                 System.Net.HttpWebRequest webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create((cpLeft.DataContext as entLisDistract).avatar);
-                System.Drawing.Image img = System.Drawing.Image.FromStream((webreq.GetResponse()).GetResponseStream());
-
                 // The image is downloaded synchronously on the UI thread and written to a fixed
-                // temp.png, overwriting any earlier copy; the folder must already exist.
-                img.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
+                // temp.png, overwriting any earlier copy; the folder must already exist. The
+                // response and the image are released once it is saved.
+                using (System.Net.WebResponse oResponse = webreq.GetResponse())
+                using (System.Drawing.Image img = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                {
+                    img.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
+                }
                 imgIncom.Background = new ImageBrush(new BitmapImage(new Uri(csStaticObject.strBufferPath + "\\国学诵读\\temp.png")));
             }
             catch (Exception)

@@ -434,6 +434,11 @@ namespace SelroRex.Teacher_vm
                         MessageBox.Show(entAAA.result);
                         return;
                     }
+                    // A reply without a result leaves the list as it is.
+                    if (oEnp.result == null)
+                    {
+                        return;
+                    }
 
                     oReadPabel.Dispatcher.BeginInvoke(new Action(delegate
                     {
@@ -664,6 +669,7 @@ namespace SelroRex.Teacher_vm
                 else
                 {
                     bIsReturnClassInfo = true;
+                    nOperatorType = 1;
 
                     // A new WrapPanel replaces the content, and initStudentsList fills it in the
                     // same window instead of opening a new one.
@@ -750,7 +756,7 @@ namespace SelroRex.Teacher_vm
             try
             {
                 npage = 1;
-                strKeyWord = KeyWord; 
+                strKeyWord = Uri.EscapeDataString(KeyWord); 
 
             }
             catch (Exception e)

@@ -85,7 +85,7 @@ namespace SelroRex.Teacher_vm
                 oInfo.lNotice.MouseLeftButtonUp += (sender1, e1) =>
                 {
                     Teacher_frm.frmAddClassNotice oNitice = new Teacher_frm.frmAddClassNotice();
-                    if (oitem.noticeContent != null && oitem.noticeContent != "")
+                    if (oitem.noticeContent == null || oitem.noticeContent == "")
                     {
                         oNitice.rtbNotice.Document = new System.Windows.Documents.FlowDocument(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run("请输入班级公告内容...")));
                     }
@@ -101,8 +101,10 @@ namespace SelroRex.Teacher_vm
                         }
                         // The range text is sent untrimmed. A FlowDocument range normally ends
                         // with a line break.
-                        AddClassNotice(oitem.gradeNo, oitem.classNo, oRange.Text);
-                        oNitice.Close();
+                        if (AddClassNotice(oitem.gradeNo, oitem.classNo, oRange.Text))
+                        {
+                            oNitice.Close();
+                        }
                     };
                     oNitice.ShowDialog();
                 };
@@ -178,15 +180,16 @@ namespace SelroRex.Teacher_vm
         /// <param name="GradeNo"></param>
         /// <param name="classNo"></param>
         /// <param name="strContent"></param>
-        public void AddClassNotice(string GradeNo, string classNo, string strContent)
+        /// <returns>false when the notice was not added, so the editor stays open</returns>
+        public bool AddClassNotice(string GradeNo, string classNo, string strContent)
         {
             try
             {
-                // The request is a GET built by plain concatenation, and the notice text is placed
-                // straight into the query.
+                // The request is a GET built by plain concatenation, and the notice text is
+                // escaped into the query.
                 string url = Tool.csStaticObject.strclassHead + Tool.csStaticObject.strUserID + "/notice/add.do?schoolId=" +
                    Tool.csStaticObject.strSchoolID + "&gradeNo=" + GradeNo + "&classNo=" + classNo
-                   + "&content=" + strContent;
+                   + "&content=" + Uri.EscapeDataString(strContent);
                 Entity.entWeekTop oEntity = new Entity.entWeekTop();
                 Entity.entAttestationResponse oerr = null;
                 oEntity = Tool.csHttpHelper.GetEntityObject<Entity.entWeekTop>(url, oEntity, ref oerr);
@@ -200,9 +203,12 @@ namespace SelroRex.Teacher_vm
                 {
                     oInfo.txtClassNotice.Text = strContent;
                 }
+                return oerr == null;
             }
             catch (Exception oex)
             {
+                MessageBox.Show("班级公告发布失败,请检查网络连接.");
+                return false;
             }
         }
         /// <summary>
@@ -484,8 +490,8 @@ namespace SelroRex.Teacher_vm
             }
             else
             {
-                ((Teacher_ctl.ctlClassItem)((Grid)((Label)sender).Parent).Parent).lNext.Visibility = System.Windows.Visibility.Hidden;
-                ((Teacher_ctl.ctlClassItem)((Grid)((Label)sender).Parent).Parent).lClose.Visibility = System.Windows.Visibility.Visible;
+                ((Teacher_ctl.ctlClassItem)((Grid)((Label)sender).Parent).Parent).lNext.Visibility = System.Windows.Visibility.Visible;
+                ((Teacher_ctl.ctlClassItem)((Grid)((Label)sender).Parent).Parent).lClose.Visibility = System.Windows.Visibility.Hidden;
             }
         }
         /// <summary>
