@@ -112,9 +112,10 @@ namespace SelroRex
         {
             try
             {
-                if (s.GetCurrentState(this) == ClockState.Active)
+                // Toggles: a running highlight pauses, a paused one resumes.
+                if (s.GetCurrentState(this) == ClockState.Active && !s.GetIsPaused(this))
                     s.Pause(this);
-                if (s.GetIsPaused(this))
+                else if (s.GetIsPaused(this))
                     s.Resume(this);
             }
             catch (Exception)

@@ -62,14 +62,22 @@ namespace SelroRex.Control
                     {
                         this.imgIcon.Dispatcher.BeginInvoke((Action)(() =>
                         {
-                            BitmapImage bi = new BitmapImage();
-                            bi.BeginInit();
-                            bi.UriSource = new Uri(entSource.pic);
-                            // OnLoad reads the whole image at load time instead of holding the
-                            // source open.
-                            bi.CacheOption = BitmapCacheOption.OnLoad;
-                            bi.EndInit();
-                            imgIcon.Source = bi;
+                            // This runs after Loaded has returned, so it has its own catch: a pic
+                            // that is no absolute URI leaves the image empty.
+                            try
+                            {
+                                BitmapImage bi = new BitmapImage();
+                                bi.BeginInit();
+                                bi.UriSource = new Uri(entSource.pic);
+                                // OnLoad reads the whole image at load time instead of holding the
+                                // source open.
+                                bi.CacheOption = BitmapCacheOption.OnLoad;
+                                bi.EndInit();
+                                imgIcon.Source = bi;
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }));
                     }).Start();
                 }

@@ -65,10 +65,16 @@ namespace SelroRex.Control
             if (csStaticObject.bIsStudents)
             {
                
-                // The same ouser instance is reused on every account click, so each pass adds
-                // another set of the handlers below to its buttons.
+                // The same ouser instance is reused on every account click, so each pass removes
+                // the handlers below before adding them again.
                 ouser.DataContext = this.DataContext;
                 ouser.btnLogOut.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出1.png")));
+                ouser.btnLogOut.MouseEnter -= btnLogOut_MouseEnter;
+                ouser.btnLogOut.MouseLeave -= btnLogOut_MouseLeave;
+                ouser.btnLogOut.MouseLeftButtonUp -= btnLogOut_MouseLeftButtonUp;
+                ouser.lShowUp.MouseEnter -= lShowUp_MouseEnter;
+                ouser.lShowUp.MouseLeave -= lShowUp_MouseLeave;
+                ouser.lShowUp.MouseLeftButtonUp -= Image_MouseLeftButtonUp;
                 ouser.btnLogOut.MouseEnter += new System.Windows.Input.MouseEventHandler(btnLogOut_MouseEnter);
                 ouser.btnLogOut.MouseLeave += new System.Windows.Input.MouseEventHandler(btnLogOut_MouseLeave);
                 ouser.btnLogOut.MouseLeftButtonUp += new MouseButtonEventHandler(btnLogOut_MouseLeftButtonUp);
@@ -81,6 +87,9 @@ namespace SelroRex.Control
             {
                 oTea_user.DataContext = this.DataContext;
                 oTea_user.btnLogOut.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出1.png")));
+                oTea_user.btnLogOut.MouseEnter -= btnLogOut_MouseEnter;
+                oTea_user.btnLogOut.MouseLeave -= btnLogOut_MouseLeave;
+                oTea_user.btnLogOut.MouseLeftButtonUp -= btnLogOut_MouseLeftButtonUp;
                 oTea_user.btnLogOut.MouseEnter += new System.Windows.Input.MouseEventHandler(btnLogOut_MouseEnter);
                 oTea_user.btnLogOut.MouseLeave += new System.Windows.Input.MouseEventHandler(btnLogOut_MouseLeave);
                 oTea_user.btnLogOut.MouseLeftButtonUp += new MouseButtonEventHandler(btnLogOut_MouseLeftButtonUp);
@@ -179,13 +188,12 @@ namespace SelroRex.Control
 
         private void btnLogOut_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            // Only the student control's button image changes, even when the handler is attached
-            // to the teacher control.
-            ouser.btnLogOut.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出2.png")));
+            // The button under the pointer changes, in the student or the teacher control.
+            ((TextBlock)sender).Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出2.png")));
         }
         private void btnLogOut_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            ouser.btnLogOut.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出1.png")));
+            ((TextBlock)sender).Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\Login\退出1.png")));
         }
 
         private void btnLogOut_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

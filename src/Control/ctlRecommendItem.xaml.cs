@@ -44,14 +44,22 @@ namespace SelroRex.Control
                     {
                         imgIcon.Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            BitmapImage bitmap = new BitmapImage();
-                            bitmap.BeginInit();
-                            bitmap.UriSource = new Uri(((entPoetry)this.DataContext).userAvatar);
-                            // OnLoad reads the whole image during EndInit instead of keeping the
-                            // stream open for later rendering.
-                            bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                            bitmap.EndInit();
-                            imgIcon.Background = new ImageBrush(bitmap);
+                            // This runs after Loaded has returned, so it has its own catch: an
+                            // avatar that is no absolute URI leaves the icon empty.
+                            try
+                            {
+                                BitmapImage bitmap = new BitmapImage();
+                                bitmap.BeginInit();
+                                bitmap.UriSource = new Uri(((entPoetry)this.DataContext).userAvatar);
+                                // OnLoad reads the whole image during EndInit instead of keeping the
+                                // stream open for later rendering.
+                                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                bitmap.EndInit();
+                                imgIcon.Background = new ImageBrush(bitmap);
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }));
                     });
                     new System.Threading.Thread(threadStart).Start();

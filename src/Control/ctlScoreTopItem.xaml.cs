@@ -35,14 +35,22 @@ namespace SelroRex.Control
                     {
                         imgIcon.Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            BitmapImage ibs = new BitmapImage();
-                            ibs.BeginInit();
-                            ibs.UriSource = new Uri(imgIcon.Tag.ToString());
-                            // OnLoad reads the whole image during EndInit, so the source is not
-                            // held open once the brush is set.
-                            ibs.CacheOption = BitmapCacheOption.OnLoad;
-                            ibs.EndInit();
-                            imgIcon.Background = new ImageBrush(ibs);
+                            // This runs after Loaded has returned, so it has its own catch: a Tag
+                            // that is no absolute URI leaves the icon empty.
+                            try
+                            {
+                                BitmapImage ibs = new BitmapImage();
+                                ibs.BeginInit();
+                                ibs.UriSource = new Uri(imgIcon.Tag.ToString());
+                                // OnLoad reads the whole image during EndInit, so the source is not
+                                // held open once the brush is set.
+                                ibs.CacheOption = BitmapCacheOption.OnLoad;
+                                ibs.EndInit();
+                                imgIcon.Background = new ImageBrush(ibs);
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }));
                     })).Start();
                 }

@@ -80,7 +80,7 @@ namespace SelroRex.Control
 
         /// <summary>
         /// Deletes the files at every level but keeps the folders themselves, so the tree structure
-        /// survives. An error stops the walk where it happened.
+        /// survives. A file that cannot be deleted is skipped; any other error stops the walk.
         /// </summary>
         public void DeleteDirectory(string dirPath)
         {
@@ -96,7 +96,14 @@ namespace SelroRex.Control
                 //通过GetFiles方法,删除di目录中的所有文件
                 foreach (FileInfo fi in di.GetFiles())
                 {
-                    fi.Delete();
+                    // A file that is open or locked is skipped, and the walk goes on.
+                    try
+                    {
+                        fi.Delete();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
 
                 //获取di中所有的文件夹,并存到一个新的对象数组中,以进行递归
@@ -138,11 +145,8 @@ namespace SelroRex.Control
                 frm.lShow.Content = "缓存清理完成";
                 frm.Show();
 
-                // This blocks the UI thread for a second, so the confirmation window may not get a
-                // chance to render before it closes.
-                Thread.Sleep(1000);
-
-                frm.Close();
+                // The confirmation closes one second later without blocking the UI thread.
+                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => frm.Close(), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception)
             {
@@ -157,10 +161,14 @@ namespace SelroRex.Control
                 // DataContext must already be an entLisDistract with an avatar address when Loaded
                 // fires; otherwise the exception is swallowed and no avatar is shown.
                 System.Net.HttpWebRequest ImageRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(((entLisDistract)this.DataContext).avatar); // 指定URL链接的地址    
-                System.Drawing.Image image = System.Drawing.Image.FromStream(ImageRequest.GetResponse().GetResponseStream());
                 // The avatar is written into the same folder the cleanup empties, so a cleanup
-                // removes it until the next load.
-                image.Save(SelroRex.Tool.csStaticObject.strBufferPath + "\\国学诵读\\My.png");
+                // removes it until the next load. The response and the image are released once
+                // it is saved.
+                using (System.Net.WebResponse oResponse = ImageRequest.GetResponse())
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                {
+                    image.Save(SelroRex.Tool.csStaticObject.strBufferPath + "\\国学诵读\\My.png");
+                }
                 this.imgIcon.Source = new BitmapImage(new Uri(SelroRex.Tool.csStaticObject.strBufferPath + "\\国学诵读\\My.png"));
             }
             catch (Exception)
