@@ -177,7 +177,7 @@ namespace SelroRex
                 if (oLeft.Attestation(txtName.Text, txtBirthday.Text, ((entDistricts)txtCity.SelectedItem).id,
                     ((entSchool)txtSchool.SelectedItem).id, ref strUserName))
                 {
-                    entResponse oLR = oLeft.Login(strUserName, "888888");//默认登录密码为：888888
+                    entResponse oLR = oLeft.Login(strUserName, csStaticObject.strDefaultPassword);//默认登录密码，来自 App.config 的 DefaultPassword
                     if (oLR != null)
                     {
                         csLoginToMain.UserID = oLR.result.userId;
@@ -240,6 +240,8 @@ namespace SelroRex
 
         private void txtDate_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
+            // Clearing the selection after a pick raises this again with no date.
+            if (txtDate.SelectedDate == null) { return; }
             txtBirthday.Text = txtDate.SelectedDate.Value.Date.Year.ToString() + "-" + txtDate.SelectedDate.Value.Date.Month.ToString() + "-" + txtDate.SelectedDate.Value.Date.Day.ToString();
         }
 
@@ -309,7 +311,8 @@ namespace SelroRex
                     {
                         for (int i = oLT.result.schools.Count - 1; i >= 0; i--)
                         {
-                            if (oLT.result.schools[i].district != oDistricts.id) { oLT.result.schools.RemoveAt(i); }
+                            //未选区县时保留所有搜索结果,选中学校后区县随之选中.
+                            if (oDistricts != null && oLT.result.schools[i].district != oDistricts.id) { oLT.result.schools.RemoveAt(i); }
                         }
                         this.txtSchool.ItemsSource = oLT.result.schools;
                         if (this.txtSchool.Items.Count > 0)

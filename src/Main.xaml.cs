@@ -234,10 +234,14 @@ namespace SelroRex
                  // entLisDistract. If it is null, of another type, or the download fails, the
                  // exception is swallowed and the avatar border stays as it was.
                  System.Net.HttpWebRequest webReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(((entLisDistract)this.cpLeft.DataContext).avatar);
-                 System.Drawing.Image bitmap = System.Drawing.Image.FromStream(webReq.GetResponse().GetResponseStream());
                  // Every load writes to the same temp.png under strBufferPath, replacing the
-                 // previous file. The "国学诵读" folder must already exist.
-                 bitmap.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
+                 // previous file. The "国学诵读" folder must already exist. The response and the
+                 // image are released once it is saved.
+                 using (System.Net.WebResponse oResponse = webReq.GetResponse())
+                 using (System.Drawing.Image bitmap = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                 {
+                     bitmap.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
+                 }
                  this.imgIncom.Background = new ImageBrush(new BitmapImage(new Uri(csStaticObject.strBufferPath + "\\国学诵读\\temp.png")));
             }
             catch (Exception oH)

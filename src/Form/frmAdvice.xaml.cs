@@ -54,11 +54,12 @@ namespace SelroRex.Form
         }
 
         /// <summary>
-        /// Every time the box gets focus it is reset to an empty document, so leaving and
-        /// re-entering the box discards anything typed so far.
+        /// The first time the box gets focus it is reset to an empty document; leaving and
+        /// re-entering the box keeps anything typed so far.
         /// </summary>
         private void rtbAbout_GotFocus(object sender, RoutedEventArgs e)
         {
+            rtbAbout.GotFocus -= rtbAbout_GotFocus;
             rtbAbout.Document = new FlowDocument(new Paragraph(new Run("")));
         }
     }

@@ -135,9 +135,13 @@ namespace SelroRex.Form
                     MessageBox.Show("正在努力保存。。。。");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 this.bIsSaveing = false;
+                this.pbProgress.Visibility = Visibility.Hidden;
+                this.lParent.IsEnabled = true;
+                this.txtClose.Visibility = Visibility.Visible;
+                MessageBox.Show("保存失败：" + ex.Message);
             }
         }
         /// <summary>
@@ -176,9 +180,13 @@ namespace SelroRex.Form
                     this.csRecordUnderstand.Save(oentPoetry.originalPoetryId, oentPoetry.id, false, strExtra);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 this.bIsSaveing = false;
+                this.pbProgress.Visibility = Visibility.Hidden;
+                this.lMy.IsEnabled = true;
+                this.txtClose.Visibility = Visibility.Visible;
+                MessageBox.Show("保存失败：" + ex.Message);
             }
         }
 

@@ -18,6 +18,10 @@ namespace SelroRex.Tool
         public static string strBingHead = strServiceHead + "chant/";
         public static string strFavoriteHead = strServiceHead + "personal/";
         public static string strGetAllSchool = strServiceHead + "school/all.do";
+        /// <summary>
+        /// 验证通过后登录用的默认密码，来自 App.config 的 DefaultPassword
+        /// </summary>
+        public static string strDefaultPassword = ConfigurationManager.AppSettings["DefaultPassword"];
 
         #region 当前用户
         public static string strUserID = "";
