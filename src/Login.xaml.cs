@@ -83,6 +83,7 @@ namespace SelroRex
                     catch (Exception)
                     {
                         this.txtGoNext.Cursor = Cursors.Arrow;
+                        MessageBox.Show("区县,学校信息获取失败,请检查网络连接.");
                     }
                     finally
                     {
@@ -205,7 +206,8 @@ namespace SelroRex
             }
             catch (Exception)
             {
-                
+                this.txtGoNext.Cursor = Cursors.Arrow;
+                MessageBox.Show("登录失败,请检查网络连接.");
             }
             finally
             {

@@ -64,18 +64,17 @@ namespace SelroRex
         {
             try
             {
-                // The callback is not on the UI thread, so all work is marshalled to the
-                // Dispatcher. GetScore and GetMessage are also called inside this lambda, so they
-                // run on the UI thread.
+                // The callback is not on the UI thread: GetScore and GetMessage run here, and
+                // only the display is marshalled to the Dispatcher.
+                int nScore = csLoginToMain.GetScore();
+                entWeekTop oWeek = csLoginToMain.GetMessage();
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    int nScore = csLoginToMain.GetScore();
                     // A score of 0 leaves the previously shown value in place rather than
                     // overwriting it.
                     if (nScore != 0)
                         this.txtScore.Text = nScore.ToString();
 
-                    entWeekTop oWeek = csLoginToMain.GetMessage();
                     if (oWeek != null)
                     {
                         // The Tag keeps the last message result for txtNotice_MouseLeftButtonUp. A

@@ -17,9 +17,10 @@ namespace SelroRex.Form
         {
             InitializeComponent();
             oDownObj = oDownLoad;
-            // The handler is never removed, so the downloader keeps a reference to this window
-            // after it closes.
+            // The handler is removed when the window closes, so the downloader keeps no
+            // reference to it.
             oDownObj.EvtDownLoadCompleted += Done;
+            this.Closed += (sender, e) => oDownObj.EvtDownLoadCompleted -= Done;
 
         }
 
@@ -53,8 +54,8 @@ namespace SelroRex.Form
         }
 
         /// <summary>
-        /// The progress bar is shown first so the downloader can report into it. Errors from
-        /// starting the download are swallowed.
+        /// The progress bar is shown first so the downloader can report into it. An error from
+        /// starting the download hides it again and is shown.
         /// </summary>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
@@ -63,9 +64,10 @@ namespace SelroRex.Form
                 pbProgress.Visibility = Visibility.Visible;
                 oDownObj.DownLoad(pbProgress);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                pbProgress.Visibility = Visibility.Hidden;
+                MessageBox.Show(ex.Message);
             }
         }
     }

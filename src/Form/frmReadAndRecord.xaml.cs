@@ -360,7 +360,12 @@ namespace SelroRex.Form
                 btnPasue.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\停止.png")));
                 this.lStatus.Content = "正在录音";
                 this.lStatus.Visibility = Visibility.Visible;
-                // Reset so Time_Dick1 replays the 0-to-3 countdown for the new take.
+                // Reset so Time_Dick1 replays the 0-to-3 countdown for the new take; a countdown
+                // still ticking from the last take is stopped first.
+                if (this.otimerCountDown != null)
+                {
+                    this.otimerCountDown.Dispose();
+                }
                 nCount = 0;
                 if (this.oSRAD.dCountDown >= 0)
                 {
@@ -564,7 +569,10 @@ namespace SelroRex.Form
             }
             catch (Exception ex)
             {
-
+                // Nothing was recorded, so the interpretation can be started again.
+                bCanProview = false;
+                this.lRecordIdea.Visibility = Visibility.Visible;
+                MessageBox.Show(ex.Message.ToString());
             }
         }
     }
