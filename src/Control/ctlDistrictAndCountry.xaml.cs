@@ -134,11 +134,16 @@ namespace SelroRex.Control
         public delegate void SelectDistrict(int nId);
 
         /// <summary>
-        /// Clicking the title clears the selection and reports id 8, the same id as 房山区's Tag. The
-        /// old label keeps its red highlight because it is not reset here.
+        /// Clicking the title clears the selection, with the old label's highlight, and reports id
+        /// 8, the same id as 房山区's Tag.
         /// </summary>
         private void hwTitle_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            if (nIndex != -1)
+            {
+                ((Label)spCountry.Children[nIndex]).Foreground = Brushes.Black;
+                ((Label)spCountry.Children[nIndex]).FontWeight = FontWeights.Normal;
+            }
             nIndex = -1;
             spCountry.Visibility = Visibility.Hidden;
             if (evtSelectDistrict != null)

@@ -62,7 +62,7 @@ namespace SelroRex.Control
         #region 点击不同的类型显示相应的类容
         /// <summary>
         /// 3 means required reading, 4 optional and 5 extension. The default of 3 matches itmMust
-        /// being selected in Init and the explicit load of type 3 in Loaded.
+        /// being selected in Init; Loaded loads the type last picked.
         /// </summary>
         private int nType =3;
         private void itmChance_Click(object Sender, MouseEventArgs e)
@@ -101,9 +101,9 @@ namespace SelroRex.Control
             try
             {
                 // If this index differs from the current one, setting it raises SelectionChanged,
-                // which already loads the list with nType. The next line then loads type 3 again.
+                // which already loads the list with nType. The next line then loads nType again.
                 this.cmbGrade.SelectedIndex = csStaticObject.nGrade;
-                this.oShowList.GetReadListByType(3, cmbGrade.SelectedIndex, this.wpItems, lPage);
+                this.oShowList.GetReadListByType(nType, cmbGrade.SelectedIndex, this.wpItems, lPage);
             }
             catch (Exception ex)
             {
@@ -193,7 +193,8 @@ namespace SelroRex.Control
 
         private void lSearch_GotFocus(object sender, RoutedEventArgs e)
         {
-            this.lSearch.Text = "";
+            if (this.lSearch.Text == "搜索")
+                this.lSearch.Text = "";
         }
 
         private void btnSearch_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -201,9 +202,10 @@ namespace SelroRex.Control
             // The text is trimmed before searching. If the box was never focused, the search term
             // is the placeholder "搜索" itself.
             this.oShowList.DoSearch(this.lSearch.Text.Trim());
-            // Put the placeholder back so the box reads "搜索" again. The next focus clears it
-            // through lSearch_GotFocus.
-            this.lSearch.Text = "搜索";
+            // Put the placeholder back so the box reads "搜索" again, unless the box still has
+            // the keyboard focus and no GotFocus would clear it.
+            if (!this.lSearch.IsKeyboardFocused)
+                this.lSearch.Text = "搜索";
         }
         #endregion
 

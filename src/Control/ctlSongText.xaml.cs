@@ -241,7 +241,6 @@ namespace SelroRex.Control
                 Storyboard.SetTargetName(myKeyFrame, cMove.Name);
                 Storyboard.SetTargetProperty(myKeyFrame, new PropertyPath("(0)", FrameworkElement.WidthProperty));
                 s.Children.Add(myKeyFrame);
-                s.Children.Add(myKeyFrame);
                 // Fires when the storyboard finishes. It resets this line if it is the last one,
                 // resets the previous line, and then raises EventCompleted.
                 s.Completed += (osender, oe) =>

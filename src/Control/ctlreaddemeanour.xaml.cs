@@ -205,7 +205,8 @@ namespace SelroRex.Control
         /// </summary>
         private void lSearch_GotFocus(object sender, RoutedEventArgs e)
         {
-            this.lSearch.Text = "";
+            if (this.lSearch.Text == "搜索")
+                this.lSearch.Text = "";
         }
 
         private void btnSearch_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
