@@ -51,6 +51,11 @@ namespace SelroRex.Teacher_ctl
             try
             {
                 // The school tab starts active, matching the initMySchool call at the end of Init.
+                // A tab left active by an earlier Init is cleared first.
+                if (oCurrent != null)
+                {
+                    oCurrent.IsDo = false;
+                }
                 oCurrent = this.itmChance;
                 oCurrent.IsDo = true;
                 // The view model is given the list panel and search controls, so it must be built
@@ -158,7 +163,7 @@ namespace SelroRex.Teacher_ctl
         }
 
         /// <summary>
-        /// Leave sets the same images as enter, so hovering causes no visible change.
+        /// Leave puts back the normal images that enter replaced.
         /// </summary>
         private void btnLeft_MouseLeave(object sender, MouseEventArgs e)
         {
@@ -167,11 +172,11 @@ namespace SelroRex.Teacher_ctl
                 TextBlock oData = (TextBlock)sender;
                 if (oData.Name == "btnLeft")
                 {
-                    oData.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\HomeWork\左2.png")));
+                    oData.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\HomeWork\左1.png")));
                 }
                 else
                 {
-                    oData.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\HomeWork\右2.png")));
+                    oData.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + @"Image\HomeWork\右1.png")));
                 }
             }
             catch (Exception)

@@ -42,7 +42,11 @@ namespace SelroRex.Teacher_ctl
             try
             {
                 // The recommendation tab starts selected, matching the list loaded at the end of
-                // Init.
+                // Init. A tab left active by an earlier Init is cleared first.
+                if (oCurrent != null)
+                {
+                    oCurrent.IsDo = false;
+                }
                 oCurrent = itmChance;
                 oCurrent.IsDo = true;
                 // The view model gets the list panel, search box, search button and page label,
