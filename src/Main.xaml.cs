@@ -232,12 +232,10 @@ namespace SelroRex
                  // The avatar URL comes from cpLeft's DataContext, which must be an
                  // entLisDistract. If it is null, of another type, or the download fails, the
                  // exception is swallowed and the avatar border stays as it was.
-                 System.Net.HttpWebRequest webReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(((entLisDistract)this.cpLeft.DataContext).avatar);
                  // Every load writes to the same temp.png under strBufferPath, replacing the
-                 // previous file. The "国学诵读" folder must already exist. The response and the
-                 // image are released once it is saved.
-                 using (System.Net.WebResponse oResponse = webReq.GetResponse())
-                 using (System.Drawing.Image bitmap = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                 // previous file. The "国学诵读" folder must already exist. PicIsOk releases the
+                 // connection, and the image is released once it is saved.
+                 using (System.Drawing.Image bitmap = System.Drawing.Image.FromStream(csHttpHelper.PicIsOk(((entLisDistract)this.cpLeft.DataContext).avatar)))
                  {
                      bitmap.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
                  }

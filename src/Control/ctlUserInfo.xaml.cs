@@ -160,12 +160,10 @@ namespace SelroRex.Control
             {
                 // DataContext must already be an entLisDistract with an avatar address when Loaded
                 // fires; otherwise the exception is swallowed and no avatar is shown.
-                System.Net.HttpWebRequest ImageRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(((entLisDistract)this.DataContext).avatar); // 指定URL链接的地址    
                 // The avatar is written into the same folder the cleanup empties, so a cleanup
-                // removes it until the next load. The response and the image are released once
-                // it is saved.
-                using (System.Net.WebResponse oResponse = ImageRequest.GetResponse())
-                using (System.Drawing.Image image = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                // removes it until the next load. PicIsOk releases the connection, and the image
+                // is released once it is saved.
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(SelroRex.Tool.csHttpHelper.PicIsOk(((entLisDistract)this.DataContext).avatar))) // 指定URL链接的地址
                 {
                     image.Save(SelroRex.Tool.csStaticObject.strBufferPath + "\\国学诵读\\My.png");
                 }

@@ -217,12 +217,10 @@ namespace SelroRex.Teacher_frm
                 // The avatar address comes from the left canvas's DataContext, which must already
                 // be an entLisDistract when the page loads; otherwise the cast yields null and the
                 // catch leaves the default picture.
-                System.Net.HttpWebRequest webreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create((cpLeft.DataContext as entLisDistract).avatar);
                 // The image is downloaded synchronously on the UI thread and written to a fixed
-                // temp.png, overwriting any earlier copy; the folder must already exist. The
-                // response and the image are released once it is saved.
-                using (System.Net.WebResponse oResponse = webreq.GetResponse())
-                using (System.Drawing.Image img = System.Drawing.Image.FromStream(oResponse.GetResponseStream()))
+                // temp.png, overwriting any earlier copy; the folder must already exist. PicIsOk
+                // releases the connection, and the image is released once it is saved.
+                using (System.Drawing.Image img = System.Drawing.Image.FromStream(csHttpHelper.PicIsOk((cpLeft.DataContext as entLisDistract).avatar)))
                 {
                     img.Save(csStaticObject.strBufferPath + "\\国学诵读\\temp.png");
                 }
