@@ -87,8 +87,8 @@ namespace SelroRex
                         this.txtNotice.Text = "0";
                 }));
             }
-            catch (Exception oH)
-            { var kk = oH.Message.ToString(); }
+            catch (Exception)
+            { }
         }
         #endregion
 
@@ -241,8 +241,8 @@ namespace SelroRex
                  }
                  this.imgIncom.Background = new ImageBrush(new BitmapImage(new Uri(csStaticObject.strBufferPath + "\\国学诵读\\temp.png")));
             }
-            catch (Exception oH)
-            { var kk = oH.Message.ToString(); }
+            catch (Exception)
+            { }
         }
 
         private void txtNotice_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -289,8 +289,7 @@ namespace SelroRex
         {
             if (value == null || value.ToString() == "" || !csHttpHelper.RemoteFileExists(value.ToString()))
                 value = AppDomain.CurrentDomain.BaseDirectory + "Image\\TX.png";
-            var source = new BitmapImage(new Uri(value.ToString()));
-            return source;
+            return new BitmapImage(new Uri(value.ToString()));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -92,12 +92,12 @@ namespace SelroRex
                 if (strTime.Split(':').Length > 2)
                 {
                     TimeSpan ts = TimeSpan.Parse(strTime);
-                    dTimeMiliSecond = (double)ts.TotalMilliseconds;
+                    dTimeMiliSecond = ts.TotalMilliseconds;
                 }
                 else
                 {
                     TimeSpan ts = TimeSpan.Parse("00:" + strTime);
-                    dTimeMiliSecond = (double)ts.TotalMilliseconds;
+                    dTimeMiliSecond = ts.TotalMilliseconds;
                 }
                 dStartTime = dTimeMiliSecond;
             }

@@ -27,7 +27,7 @@ namespace SelroRex.Form
                 this.BeginStory = (Storyboard)this.FindResource("Read321");
                 Main.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\bg.png")));
                 cvsBottom.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\图标背景.png")));
-                btnPasue.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\停止.png"))); ;
+                btnPasue.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\停止.png")));
                 btnDone.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\保存1.png")));
                 btnRetry.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\重录1.png")));
                 btnPreview.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\预览.png")));
@@ -285,7 +285,7 @@ namespace SelroRex.Form
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         private System.Threading.Timer otimerCountDown;
@@ -328,7 +328,7 @@ namespace SelroRex.Form
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -572,7 +572,7 @@ namespace SelroRex.Form
                 // Nothing was recorded, so the interpretation can be started again.
                 bCanProview = false;
                 this.lRecordIdea.Visibility = Visibility.Visible;
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
     }

@@ -15,8 +15,7 @@ namespace SelroRex.Teacher_frm
             {
                 value = AppDomain.CurrentDomain.BaseDirectory + "Image\\TX.png";
             }
-            BitmapImage bi = new BitmapImage(new System.Uri(value.ToString()));
-            return bi;
+            return new BitmapImage(new System.Uri(value.ToString()));
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

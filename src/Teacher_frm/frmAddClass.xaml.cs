@@ -35,7 +35,7 @@ namespace SelroRex.Teacher_frm
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>

@@ -122,7 +122,7 @@ namespace SelroRex.Teacher_vm
 
                             // Clamps the page count to 1..10: totalPage 0 gives 1, 14 gives 10 and
                             // 7 stays 7. An empty class still shows "1/1".
-                            nTotalPage = oEnp.result.totalPage == 0 ? 1 : oEnp.result.totalPage > 10 ? 10 : oEnp.result.totalPage; ;
+                            nTotalPage = oEnp.result.totalPage == 0 ? 1 : oEnp.result.totalPage > 10 ? 10 : oEnp.result.totalPage;
 
                             // Only a first fetch updates the label here. GoNext and GoBack write
                             // the label themselves right after starting the fetch.
@@ -293,7 +293,7 @@ namespace SelroRex.Teacher_vm
                             oStudentPanel.Children.Clear();
 
                             // Same 1..10 clamp as the recitation list.
-                            nTotalPage = oEnp.result.totalPage == 0 ? 1 : oEnp.result.totalPage > 10 ? 10 : oEnp.result.totalPage; ;
+                            nTotalPage = oEnp.result.totalPage == 0 ? 1 : oEnp.result.totalPage > 10 ? 10 : oEnp.result.totalPage;
 
                             if (bIsFrst && PageShow != null)
                             {
@@ -504,7 +504,7 @@ namespace SelroRex.Teacher_vm
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e.Message.ToString());
+                    Console.WriteLine(e.Message);
                 }
 
 

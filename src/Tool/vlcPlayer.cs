@@ -79,7 +79,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oex)
             {
-                MessageBox.Show(oex.Message.ToString());
+                MessageBox.Show(oex.Message);
             }
         }
         private void vlcControl1_PositionChanged(VlcControl sender, VlcEventArgs<float> e)
@@ -103,7 +103,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oex)
             {
-                MessageBox.Show(oex.Message.ToString());
+                MessageBox.Show(oex.Message);
             }
         }
         public vlcPlayer(string strPath,bool bIsLocal, Image image1, TextBlock txtTime, Slider sProgress)
@@ -192,7 +192,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         public void Pasue()
@@ -203,7 +203,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         public void Stop()
@@ -226,7 +226,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         /// <summary>
@@ -241,7 +241,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         public void LoadPositionEvent()
@@ -252,7 +252,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         public void SetPosition(double Position)
@@ -264,7 +264,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
         public double GetPosition()
@@ -275,7 +275,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
                 return 0;
             }
         }
@@ -287,7 +287,7 @@ namespace SelroRex.Tool
         {
             try
             {
-                TimeSpan oTotalTimeSpan = vlcControl1.Media == null ? TimeSpan.Zero : vlcControl1.Media.Duration; ;
+                TimeSpan oTotalTimeSpan = vlcControl1.Media == null ? TimeSpan.Zero : vlcControl1.Media.Duration;
                 // With no media the total is zero, so the preview shows zero.
                 TimeSpan oNewTimeSpan = TimeSpan.FromMilliseconds(oTotalTimeSpan.TotalMilliseconds * MovePosition);
                 if (this.oTime == null)
@@ -298,7 +298,7 @@ namespace SelroRex.Tool
             }
             catch (Exception oEx)
             {
-                MessageBox.Show(oEx.Message.ToString());
+                MessageBox.Show(oEx.Message);
             }
         }
     }
