@@ -305,7 +305,7 @@ namespace SelroRex
                     MessageBox.Show("请输入搜索信息。");
                     return;
                 }
-                entResponse oLT = csLoginToMain.GetSchoolBySeach(txtSearch.Text.Trim());
+                entResponse oLT = csLoginToMain.GetSchoolBySearch(txtSearch.Text.Trim());
                 entDistricts oDistricts = (entDistricts)this.txtCity.SelectedItem;//记录原有县区信息.
                 if (oLT != null)
                 {

@@ -80,11 +80,11 @@ namespace SelroRex.Control
                 else if (oItem.Name == "itmMust")
                 {
                     // 亲子
-                    oFocus.InitMotMyClass(1);
+                    oFocus.InitNotMyClass(1);
                 }
                 else
                 {
-                    oFocus.InitMotMyClass(2);
+                    oFocus.InitNotMyClass(2);
                 }
 
                 // The highlight moves only after the list loads. If the load throws, the previous

@@ -90,7 +90,7 @@ namespace SelroRex.Control
                     // Contact details are not paged, so true hides the paging arrows and page
                     // label. The other two types pass false to show them again.
                     this.SetVisibility(true);
-                    otopLis.ShowConnectInfi();//展示联系方式
+                    otopLis.ShowConnectInfo();//展示联系方式
                 }
 
             }

@@ -128,7 +128,7 @@ namespace SelroRex.Form
             // oPlay stays null if the player could not be created in Window_Loaded.
             if (this.oPlay != null)
             {
-                this.oPlay.Paly();
+                this.oPlay.Play();
             }
         }
 

@@ -43,7 +43,7 @@ namespace SelroRex.Form
         /// Runs on a thread-pool thread because the timer is System.Threading.Timer, so every UI
         /// change here goes through the dispatcher. Ticks come every 800 ms, counting 0 to 3.
         /// </summary>
-        private void Time_Dick1(System.Object sender)
+        private void CountDown_Tick(System.Object sender)
         {
             try
             {
@@ -311,11 +311,11 @@ namespace SelroRex.Form
                     if (this.oSRAD.dCountDown >= 0)
                     {
                         this.oSRAD.Start(new WindowInteropHelper(this).Handle);
-                        this.otimerCountDown = new Timer(new TimerCallback(this.Time_Dick1), null, TimeSpan.FromMilliseconds(oSRAD.dCountDown), TimeSpan.FromMilliseconds(800));
+                        this.otimerCountDown = new Timer(new TimerCallback(this.CountDown_Tick), null, TimeSpan.FromMilliseconds(oSRAD.dCountDown), TimeSpan.FromMilliseconds(800));
                     }
                     else
                     {
-                        this.otimerCountDown = new Timer(new TimerCallback(this.Time_Dick1), null, TimeSpan.FromMilliseconds(0), TimeSpan.FromMilliseconds(800));
+                        this.otimerCountDown = new Timer(new TimerCallback(this.CountDown_Tick), null, TimeSpan.FromMilliseconds(0), TimeSpan.FromMilliseconds(800));
                         this.oSRAD.Start(new WindowInteropHelper(this).Handle);
                     }
                 }
@@ -360,7 +360,7 @@ namespace SelroRex.Form
                 btnPasue.Background = new ImageBrush(new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Image\\read\\停止.png")));
                 this.lStatus.Content = "正在录音";
                 this.lStatus.Visibility = Visibility.Visible;
-                // Reset so Time_Dick1 replays the 0-to-3 countdown for the new take; a countdown
+                // Reset so CountDown_Tick replays the 0-to-3 countdown for the new take; a countdown
                 // still ticking from the last take is stopped first.
                 if (this.otimerCountDown != null)
                 {
@@ -370,11 +370,11 @@ namespace SelroRex.Form
                 if (this.oSRAD.dCountDown >= 0)
                 {
                     this.oSRAD.Start(new WindowInteropHelper(this).Handle);
-                    this.otimerCountDown = new Timer(new TimerCallback(this.Time_Dick1), null, TimeSpan.FromMilliseconds(oSRAD.dCountDown), TimeSpan.FromMilliseconds(800));
+                    this.otimerCountDown = new Timer(new TimerCallback(this.CountDown_Tick), null, TimeSpan.FromMilliseconds(oSRAD.dCountDown), TimeSpan.FromMilliseconds(800));
                 }
                 else
                 {
-                    this.otimerCountDown = new Timer(new TimerCallback(this.Time_Dick1), null, TimeSpan.FromMilliseconds(0), TimeSpan.FromMilliseconds(800));
+                    this.otimerCountDown = new Timer(new TimerCallback(this.CountDown_Tick), null, TimeSpan.FromMilliseconds(0), TimeSpan.FromMilliseconds(800));
                     this.oSRAD.Start(new WindowInteropHelper(this).Handle);
                 }
                 this.svSongText.ScrollToTop();

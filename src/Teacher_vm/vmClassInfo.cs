@@ -59,7 +59,7 @@ namespace SelroRex.Teacher_vm
         /// When 1, ReadItemClick opens frmShowRead with the teacher's name and school. Any other
         /// value opens frmShowOthersPoetry.
         /// </summary>
-        private int nShcoolOrClass = 0;
+        private int nSchoolOrClass = 0;
 
         /// <summary>
         /// Tells GoNext and GoBack which list to fetch again: 0 class recitations, 1 class
@@ -67,9 +67,9 @@ namespace SelroRex.Teacher_vm
         /// </summary>
         private int nOperatorType = 0;
 
-        public int ShcoolOrClass
+        public int SchoolOrClass
         {
-            set { nShcoolOrClass = value; }
+            set { nSchoolOrClass = value; }
         }
         StackPanel oReadPabel = null;
         WrapPanel oStudentPanel = null;
@@ -99,14 +99,14 @@ namespace SelroRex.Teacher_vm
 
                     Entity.entResponse oEnp = new Entity.entResponse();
 
-                    Entity.entAttestationResponse entAAA = null;
+                    Entity.entAttestationResponse oerr = null;
 
-                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref entAAA);
-                    // A non-null entAAA means the service returned an authentication result
+                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref oerr);
+                    // A non-null oerr means the service returned an authentication result
                     // instead of data. Its message is shown and nothing on screen changes.
-                    if (entAAA != null)
+                    if (oerr != null)
                     {
-                        MessageBox.Show(entAAA.result);
+                        MessageBox.Show(oerr.result);
                         return;
                     }
 
@@ -211,12 +211,12 @@ namespace SelroRex.Teacher_vm
 
                 Entity.entResponse oEnp = new Entity.entResponse();
 
-                Entity.entAttestationResponse entAAA = null;
+                Entity.entAttestationResponse oerr = null;
 
-                oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref entAAA);
-                if (entAAA != null)
+                oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref oerr);
+                if (oerr != null)
                 {
-                    MessageBox.Show(entAAA.result);
+                    MessageBox.Show(oerr.result);
                     return;
                 }
 
@@ -275,12 +275,12 @@ namespace SelroRex.Teacher_vm
 
                     Entity.entResponse oEnp = new Entity.entResponse();
 
-                    Entity.entAttestationResponse entAAA = null;
+                    Entity.entAttestationResponse oerr = null;
 
-                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref entAAA);
-                    if (entAAA != null)
+                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref oerr);
+                    if (oerr != null)
                     {
-                        MessageBox.Show(entAAA.result);
+                        MessageBox.Show(oerr.result);
                         return;
                     }
 
@@ -426,12 +426,12 @@ namespace SelroRex.Teacher_vm
                 {
                     Entity.entResponse oEnp = new Entity.entResponse();
 
-                    Entity.entAttestationResponse entAAA = null;
+                    Entity.entAttestationResponse oerr = null;
 
-                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref entAAA);
-                    if (entAAA != null)
+                    oEnp = Tool.csHttpHelper.GetEntityObject<Entity.entResponse>(strURL, oEnp, ref oerr);
+                    if (oerr != null)
                     {
-                        MessageBox.Show(entAAA.result);
+                        MessageBox.Show(oerr.result);
                         return;
                     }
                     // A reply without a result leaves the list as it is.
@@ -529,7 +529,7 @@ namespace SelroRex.Teacher_vm
 
             // The same casts as StudentItemClick apply, but the Grid's parent must be a
             // ctlMyCollectItem.
-            if (nShcoolOrClass == 1)
+            if (nSchoolOrClass == 1)
             {
                 Teacher_frm.frmShowRead oShow = new Teacher_frm.frmShowRead();
 

@@ -44,9 +44,9 @@ namespace SelroRex.Teacher_vm
             nType = 0;
             spMain.Children.Clear();
             Teacher_ctl.ctlGradeSelect ctlSelect = new Teacher_ctl.ctlGradeSelect();//年级选择
-            ctlSelect.cmbGrade.SelectionChanged += new SelectionChangedEventHandler(GradeSeletion);
+            ctlSelect.cmbGrade.SelectionChanged += new SelectionChangedEventHandler(GradeSelection);
             spMain.Children.Add(ctlSelect);
-            // Grade 1 loads first. Later grade choices come from GradeSeletion as the combo index
+            // Grade 1 loads first. Later grade choices come from GradeSelection as the combo index
             // plus one.
             SetGrade(1);
         }
@@ -112,7 +112,7 @@ namespace SelroRex.Teacher_vm
             // A fresh vmClassInfo is created for each opened class. Its back event restores this
             // same oInfo.
             oMore = new vmClassInfo(oitem.gradeNo, oitem.classNo);
-            oMore.ShcoolOrClass = nType;
+            oMore.SchoolOrClass = nType;
             oInfo.lClassName.Content = oitem.gradeName + oitem.className;
             oInfo.txtClassNotice.Text = (oitem.noticeContent == null ? "" : oitem.noticeContent.ToString());
             // With both flags false, the lists fill the preview panels. The "more" handlers pass
@@ -405,7 +405,7 @@ namespace SelroRex.Teacher_vm
                                     ctlItem.lTop.MouseLeftButtonUp += new MouseButtonEventHandler(ClassClick);
                                     // Only tiles in "my classes" get the delete link and the hover
                                     // handlers that swap lNext and lClose.
-                                    ctlItem.lClose.MouseLeftButtonUp += new MouseButtonEventHandler(DelectClick);
+                                    ctlItem.lClose.MouseLeftButtonUp += new MouseButtonEventHandler(DeleteClick);
                                     ctlItem.lTop.MouseEnter += new MouseEventHandler(My_MouseEnter);
                                     ctlItem.lClose.MouseEnter += new MouseEventHandler(My_MouseEnter);
                                     ctlItem.lClose.MouseLeave += new MouseEventHandler(My_MouseLeave);
@@ -438,7 +438,7 @@ namespace SelroRex.Teacher_vm
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void DelectClick(object sender, MouseButtonEventArgs e)
+        public void DeleteClick(object sender, MouseButtonEventArgs e)
         {
             Entity.entWeekTopItem oitem = (Entity.entWeekTopItem)((Teacher_ctl.ctlClassItem)((Grid)((Label)sender).Parent).Parent).DataContext;
             // The Yes button deletes the class and reloads the list only if the server confirms.
@@ -499,7 +499,7 @@ namespace SelroRex.Teacher_vm
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void GradeSeletion(object sender, SelectionChangedEventArgs e)
+        public void GradeSelection(object sender, SelectionChangedEventArgs e)
         {
             // SelectedIndex is zero-based and grades start at 1. With no selection the index is
             // -1, which requests grade 0.

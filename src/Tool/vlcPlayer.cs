@@ -175,7 +175,7 @@ namespace SelroRex.Tool
         {
             Init(strPath, bIsLocal, image1);
         }
-        public void Paly()
+        public void Play()
         {
             try
             {
@@ -195,7 +195,7 @@ namespace SelroRex.Tool
                 MessageBox.Show(oEx.Message);
             }
         }
-        public void Pasue()
+        public void Pause()
         {
             try
             {

@@ -173,7 +173,7 @@ namespace SelroRex.ViewModel
         /// <summary>
         /// 按关键字查学校
         /// </summary>
-        public static entResponse GetSchoolBySeach(string strKey)
+        public static entResponse GetSchoolBySearch(string strKey)
         {
             entResponse oRes = new entResponse();
             return csHttpHelper.GetEntityObject<entResponse>(csStaticObject.strAttestationHead + "school/search.do?search=" + Uri.EscapeDataString(strKey), oRes);

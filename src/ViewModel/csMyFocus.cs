@@ -12,7 +12,7 @@ namespace SelroRex.ViewModel
     { 
         /// <summary>
         /// Holds whichever panel the current mode shows; InitMyClass, StudentClick and
-        /// InitMotMyClass each swap in a fresh panel.
+        /// InitNotMyClass each swap in a fresh panel.
         /// </summary>
         private ScrollViewer  oScrollView;
         private StackPanel spNotMyClass; 
@@ -445,7 +445,7 @@ namespace SelroRex.ViewModel
         /// 初始化亲子诵读和我的收藏 
         /// </summary> 
         /// <param name="nType"></param> 
-        public void InitMotMyClass(int  nType)
+        public void InitNotMyClass(int  nType)
         { 
             try 
             { 

@@ -52,7 +52,7 @@ namespace SelroRex.ViewModel
         /// <summary>
         /// 展示联系方式（二维码）
         /// </summary>
-        public void ShowConnectInfi()
+        public void ShowConnectInfo()
         {
             wpList.Children.Clear();
             wpList.Children.Add(new ctlSourceConstruct());

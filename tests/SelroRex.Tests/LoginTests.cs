@@ -60,7 +60,7 @@ namespace SelroRex.Tests
         [Fact]
         public void SchoolSearchFindsByKeyword()
         {
-            entResponse oRes = csLoginToMain.GetSchoolBySeach("海淀");
+            entResponse oRes = csLoginToMain.GetSchoolBySearch("海淀");
             Assert.Equal(new[] { "601", "602" }, oRes.result.schools.Select(s => s.id));
             Assert.All(oRes.result.schools, s => Assert.Equal("6", s.district));
         }
